@@ -1,0 +1,13 @@
+namespace HTMLEngine
+{
+    /// <summary>
+    /// Severity order, from Debug lowest to Error highest.
+    /// </summary>
+    public enum HtLogLevel
+    {
+        Debug,
+        Info,
+        Warning,
+        Error
+    }
+}

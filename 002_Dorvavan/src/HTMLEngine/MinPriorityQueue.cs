@@ -1,0 +1,7 @@
+namespace HTMLEngine
+{
+    /// <summary>
+    /// Callback that receives a pooled object.
+    /// </summary>
+    delegate void ObjectPoolHandler(PoolableObject obj);
+}

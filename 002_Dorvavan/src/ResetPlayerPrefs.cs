@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResetPlayerPrefs : MonoBehaviour {
+
+	void OnClick () {
+		PlayerPrefs.DeleteAll();
+	
+	}
+}
