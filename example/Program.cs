@@ -22,7 +22,32 @@ static partial class Program
 		return "Resources";
 	}
 
+	//
+	// Helpers
+	//
+
+	static GameObject Make(string name, GameObject parent = null, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Make<T>(string name, GameObject parent = null, bool active = true) where T : Component
+	{
+		return Make(name, parent, active).AddComponent<T>();
+	}
+
+	//
+	// Scenes
+	//
+
 	static void Home()
 	{
+		Make<MyUnitySingleton>("AppRoot");
+		GameObject planet = Make<RotarPlaneta>("Planet").gameObject;
+		Make<MirarALaCamara>("Moon", planet).transform.localPosition = new Vector3(3, 0, 0);
+		Make<testScreen>("testScreen");
 	}
 }
