@@ -46,6 +46,23 @@ static partial class Program
 	static void Home()
 	{
 		Make<MyUnitySingleton>("AppRoot");
+		Make("DialogHolder");
+		Make("LoadingFb");
+		GameObject main = Make<FirstUseVerification>("Main").gameObject;
+		GameObject langMenu = Make("LangMenu", null, false);
+		main.GetComponent<FirstUseVerification>().LangMenu = langMenu;
+		string[] languages = { "Español", "Português", "English" };
+		for (int i = 0; i < languages.Length; i++)
+		{
+			LangButtonClick pick = Make<LangButtonClick>(languages[i], langMenu);
+			pick.lang_index = i;
+			pick.MainGame = main;
+			pick.gui = langMenu;
+		}
+		GameObject logo = Make<UISprite>("Logo").gameObject;
+		logo.AddComponent<LoadMaterialLang>().Sprites = new[] { "logo-es-ar", "logo-pt-br", "logo-en-us" };
+		Make<ResetPlayerPrefs>("ResetPlayerPrefs");
+
 		GameObject planet = Make<RotarPlaneta>("Planet").gameObject;
 		Make<MirarALaCamara>("Moon", planet).transform.localPosition = new Vector3(3, 0, 0);
 		Make<testScreen>("testScreen");

@@ -27,13 +27,12 @@ static class Game
 		}
 	}
 
-	/// <summary>The lines that follow the console's echo of a command, up to the next one.</summary>
+	/// <summary>The lines that follow the console's first echo of a command, up to the next command.</summary>
 	public static string After(string output, string command)
 	{
-		int i = output.LastIndexOf("> " + command + "\n", StringComparison.Ordinal);
+		int i = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
 		if (i < 0) return string.Empty;
-		string rest = output.Substring(i + command.Length + 3);
-		int next = rest.IndexOf("\n> ", StringComparison.Ordinal);
-		return next < 0 ? rest : rest.Substring(0, next + 1);
+		string rest = "\n" + output.Substring(i + command.Length + 3);
+		return rest.Substring(1, rest.IndexOf("\n> ", StringComparison.Ordinal));
 	}
 }

@@ -136,23 +136,30 @@ namespace UnityEngine
 			foreach (Component c in go.components)
 			{
 				if (c is Transform) continue;
-				List<string> members = new List<string>();
-				if (c is Behaviour) members.Add("enabled=" + ((Behaviour)c).enabled);
-				for (Type type = c.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
-				{
-					const BindingFlags own = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
-					foreach (FieldInfo f in type.GetFields(own))
-						if (Simple(f.FieldType)) members.Add(f.Name + "=" + Format(f.GetValue(c)));
-					foreach (PropertyInfo p in type.GetProperties(own))
-					{
-						if (!Simple(p.PropertyType) || p.GetIndexParameters().Length > 0 || p.GetGetMethod() == null) continue;
-						try { members.Add(p.Name + "=" + Format(p.GetValue(c))); }
-						catch (Exception) { }
-					}
-				}
-				Console.WriteLine(indent + "  [" + c.GetType().Name + "] " + string.Join(" ", members));
+				string members = Members(c, c.GetType());
+				if (c is Behaviour) members = "enabled=" + ((Behaviour)c).enabled + (members.Length > 0 ? " " : string.Empty) + members;
+				Console.WriteLine(indent + "  [" + c.GetType().Name + "] " + members);
 			}
 			foreach (Transform child in t.children.ToArray()) Show(child.gameObject, indent + "  ");
+		}
+
+		/// <summary>The public fields and properties of simple types, declared below the engine's base classes.</summary>
+		static string Members(object o, Type type)
+		{
+			List<string> members = new List<string>();
+			for (; type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
+			{
+				const BindingFlags own = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
+				foreach (FieldInfo f in type.GetFields(own))
+					if (Simple(f.FieldType)) members.Add(f.Name + "=" + Format(f.GetValue(o)));
+				foreach (PropertyInfo p in type.GetProperties(own))
+				{
+					if (!Simple(p.PropertyType) || p.GetIndexParameters().Length > 0 || p.GetGetMethod() == null) continue;
+					try { members.Add(p.Name + "=" + Format(p.GetValue(o))); }
+					catch (Exception) { }
+				}
+			}
+			return string.Join(" ", members);
 		}
 
 		static bool Simple(Type t)
@@ -165,7 +172,8 @@ namespace UnityEngine
 			if (v is float) return Mathf.Text((float)v);
 			if (v is string) return "\"" + ((string)v).Replace("\n", "\\n") + "\"";
 			if (v is Object) return Object.Dead((Object)v) ? "null" : ((Object)v).name;
-			return v == null ? "null" : v.ToString();
+			if (v == null || Simple(v.GetType())) return v == null ? "null" : v.ToString();
+			return v.GetType().Name + " " + Members(v, v.GetType());
 		}
 	}
 }
