@@ -63,8 +63,38 @@ static partial class Program
 		logo.AddComponent<LoadMaterialLang>().Sprites = new[] { "logo-es-ar", "logo-pt-br", "logo-en-us" };
 		Make<ResetPlayerPrefs>("ResetPlayerPrefs");
 
+		Ring();
+		Camera source = Make<Camera>("Main Camera");
+		source.transform.position = new Vector3(0, 0, -10);
+		UIViewport viewport = Make<Camera>("ViewportCamera").gameObject.AddComponent<UIViewport>();
+		viewport.sourceCamera = source;
+		viewport.topLeft = Make("TopLeft").transform;
+		viewport.topLeft.position = new Vector3(-4, 3, 0);
+		viewport.bottomRight = Make("BottomRight").transform;
+		viewport.bottomRight.position = new Vector3(4, -3, 0);
+
 		GameObject planet = Make<RotarPlaneta>("Planet").gameObject;
 		Make<MirarALaCamara>("Moon", planet).transform.localPosition = new Vector3(3, 0, 0);
 		Make<testScreen>("testScreen");
+	}
+
+	/// <summary>The stages round the ring, a 14th of a turn apart; a stage's click picks it and opens its timeline.</summary>
+	static GameObject Ring()
+	{
+		GameObject ring = Make<EventDragRotarAnilloC>("Anillo").gameObject;
+		ring.transform.position = new Vector3(0, 2, 0);
+		foreach (Dorvavan.EtapasInfo info in AppController.Etapas)
+		{
+			GameObject etapa = Make<EtapaBehavior>("Etapa" + info.IdEtapa, ring).gameObject;
+			etapa.GetComponent<EtapaBehavior>().id = info.IdEtapa;
+			etapa.transform.localPosition = Quaternion.Euler(0, (info.IdEtapa - 1) * 360f / 14, 0) * new Vector3(0, 0, -5);
+			etapa.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => {
+				etapa.SendMessage("SetActive");
+				Application.LoadLevel("lvl_01b");
+			}));
+			Make<UILabel>("Label", Make("Holder", etapa)).text = info.Etapa;
+			etapa.transform.Find("Holder/Label").gameObject.AddComponent<AdjustOffset>();
+		}
+		return ring;
 	}
 }

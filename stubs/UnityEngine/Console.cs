@@ -123,10 +123,19 @@ namespace UnityEngine
 				return;
 			}
 			ParameterInfo[] ps = method.GetParameters();
-			object[] values = args.Select((a, i) => ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, a) : Convert.ChangeType(a, ps[i].ParameterType, CultureInfo.InvariantCulture)).ToArray();
+			object[] values = args.Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray();
 			object result = Player.Invoke(method, target, values);
 			if (result is IEnumerator && target is MonoBehaviour) ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
 			else if (method.ReturnType != typeof(void)) Console.WriteLine("=> " + Format(result));
+		}
+
+		/// <summary>An argument as the parameter's type; a vector is written "x,y,z".</summary>
+		static object Convert(string text, Type type)
+		{
+			if (type.IsEnum) return Enum.Parse(type, text);
+			if (type != typeof(Vector3)) return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			float[] v = text.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+			return new Vector3(v[0], v[1], v[2]);
 		}
 
 		static void Show(GameObject go, string indent)

@@ -139,9 +139,9 @@ namespace UnityEngine
 	{
 		Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
-		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = Vector3.one;
 
 		/// <summary>Keeps the local position, rotation and scale.</summary>
 		public Transform parent

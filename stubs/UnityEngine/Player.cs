@@ -29,6 +29,8 @@ namespace UnityEngine
 			scenes[name] = build;
 		}
 
+		internal static bool HasScene(string name) { return scenes.ContainsKey(name); }
+
 		/// <summary>Builds objects outside the scene: not found, not updated, only copied.</summary>
 		public static GameObject Prefab(Func<GameObject> build)
 		{
@@ -306,6 +308,9 @@ namespace UnityEngine
 			go.SetActive(source.activeSelf);
 			map[source] = go;
 			map[source.transform] = go.transform;
+			go.transform.localPosition = source.transform.localPosition;
+			go.transform.localRotation = source.transform.localRotation;
+			go.transform.localScale = source.transform.localScale;
 			foreach (Component c in source.components)
 			{
 				if (c is Transform || c.destroyed) continue;

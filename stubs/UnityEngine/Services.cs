@@ -19,7 +19,8 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			Console.WriteLine("LoadLevel: " + name);
-			Player.pendingLevel = name;
+			if (Player.HasScene(name)) Player.pendingLevel = name;
+			else Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 		}
 
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
