@@ -4,14 +4,22 @@ using System;
 using System.IO;
 using UnityEngine;
 
-static partial class Program
+public static class Program
 {
 	static void Main()
 	{
-		Resources.folder = Environment.GetEnvironmentVariable("UNITY_RESOURCES") ?? FindResources();
-		Player.AddScene("lvl_00", Home);
+		Register();
 		Player.Load("lvl_00");
 		PlayerConsole.Run(Console.In);
+	}
+
+	/// <summary>The Resources folder, the scenes and the prefabs that Resources.Load returns.</summary>
+	public static void Register()
+	{
+		Resources.folder = Environment.GetEnvironmentVariable("UNITY_RESOURCES") ?? FindResources();
+		Player.AddScene("lvl_00", Home);
+		Player.AddResource("Dialog/Dialog", Player.Prefab(() => Dialog("Dialog", true)));
+		Player.AddResource("Dialog/Dialog-Aceptar", Player.Prefab(() => Dialog("Dialog-Aceptar", false)));
 	}
 
 	static string FindResources()
@@ -39,16 +47,47 @@ static partial class Program
 		return Make(name, parent, active).AddComponent<T>();
 	}
 
+	static GameObject Button(string name, GameObject parent, EventDelegate.Callback click)
+	{
+		UIButton button = Make<UIButton>(name, parent);
+		button.onClick.Add(new EventDelegate(click));
+		return button.gameObject;
+	}
+
+	//
+	// Prefabs
+	//
+
+	static GameObject Dialog(string name, bool cancel)
+	{
+		GameObject dialog = Make(name);
+		Make<UILabel>("Texto", Make("ScrollView", dialog));
+		GameObject panel = Make("Panel-Dialog", dialog);
+		Make<UILabel>("Titulo", panel);
+		DialogListener listener = dialog.AddComponent<DialogListener>();
+		Button("Aceptar", panel, listener.aceptarClick);
+		if (cancel) Button("Cancelar", panel, listener.cancelarClick);
+		return dialog;
+	}
+
 	//
 	// Scenes
 	//
 
 	static void Home()
 	{
-		Make<MyUnitySingleton>("AppRoot");
+		GameObject root = Make<MyUnitySingleton>("AppRoot").gameObject;
+		Make<FacebookManager>("FacebookManager", root);
 		Make("DialogHolder");
 		Make("LoadingFb");
 		GameObject main = Make<FirstUseVerification>("Main").gameObject;
+		RegistroNgui login = Make<RegistroNgui>("Login", main);
+		login.email = Make<UIInput>("Email", login.gameObject);
+		login.password = Make<UIInput>("Password", login.gameObject);
+		login.loading = Make("Loading", login.gameObject, false);
+		Button("LoginButton", login.gameObject, login.LoginClick);
+		Button("ForgotButton", login.gameObject, login.ForgotPasswordClick);
+		Button("RegisterButton", login.gameObject, login.RegisterClick);
 		GameObject langMenu = Make("LangMenu", null, false);
 		main.GetComponent<FirstUseVerification>().LangMenu = langMenu;
 		string[] languages = { "Español", "Português", "English" };
@@ -63,7 +102,7 @@ static partial class Program
 		logo.AddComponent<LoadMaterialLang>().Sprites = new[] { "logo-es-ar", "logo-pt-br", "logo-en-us" };
 		Make<ResetPlayerPrefs>("ResetPlayerPrefs");
 
-		Ring();
+		login.itemsToReEnable = new[] { Ring() };
 		Camera source = Make<Camera>("Main Camera");
 		source.transform.position = new Vector3(0, 0, -10);
 		UIViewport viewport = Make<Camera>("ViewportCamera").gameObject.AddComponent<UIViewport>();
@@ -81,7 +120,7 @@ static partial class Program
 	/// <summary>The stages round the ring, a 14th of a turn apart; a stage's click picks it and opens its timeline.</summary>
 	static GameObject Ring()
 	{
-		GameObject ring = Make<EventDragRotarAnilloC>("Anillo").gameObject;
+		GameObject ring = Make<EventDragRotarAnilloC>("Anillo", null, false).gameObject;
 		ring.transform.position = new Vector3(0, 2, 0);
 		foreach (Dorvavan.EtapasInfo info in AppController.Etapas)
 		{

@@ -1,17 +1,12 @@
-using System;
-using System.IO;
 using Dorvavan;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Rules of AppController, Menu and Language, in this process (J27 and what J5 rests on).</summary>
+[Collection("in process")]
 public class AppControllerTests
 {
-	static AppControllerTests()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.GetTempFileName());
-		Resources.folder = Path.Combine(AppContext.BaseDirectory, "../../../../002_Dorvavan/Resources");
-	}
+	static AppControllerTests() { InProcess.Setup(); }
 
 	[Fact]
 	public void FontIndexStepsByThreeClampsAndNotifiesOnlyWhenNotClamped()

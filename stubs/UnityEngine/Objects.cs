@@ -199,7 +199,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool _enabled = true;
-		internal bool awoken, started;
+		internal bool awoken, started, live;
 
 		public bool enabled
 		{
@@ -208,7 +208,9 @@ namespace UnityEngine
 			{
 				if (_enabled == value) return;
 				_enabled = value;
-				if (awoken && gameObject.activeInHierarchy) Player.Call(this, value ? "OnEnable" : "OnDisable");
+				if (!awoken || !gameObject.activeInHierarchy) return;
+				if (value) Player.Wake(this);
+				else Player.Disable(this);
 			}
 		}
 	}

@@ -125,7 +125,18 @@ namespace UnityEngine
 				b.awoken = true;
 				Call(b, "Awake");
 			}
-			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
+			if (b.enabled && !b.live && !b.destroyed && b.gameObject.activeInHierarchy)
+			{
+				b.live = true;
+				Call(b, "OnEnable");
+			}
+		}
+
+		internal static void Disable(Behaviour b)
+		{
+			if (!b.live) return;
+			b.live = false;
+			Call(b, "OnDisable");
 		}
 
 		/// <summary>Runs after a hierarchy became active or inactive: Awake and OnEnable, or OnDisable and the end of its coroutines.</summary>
@@ -137,7 +148,7 @@ namespace UnityEngine
 				Behaviour b = c as Behaviour;
 				if (b == null || b.destroyed) continue;
 				if (on) Wake(b);
-				else if (b.awoken && b.enabled) Call(b, "OnDisable");
+				else Disable(b);
 			}
 			if (!on) StopCoroutines(go);
 			foreach (Transform t in go.transform.children.ToArray())
@@ -158,30 +169,30 @@ namespace UnityEngine
 			if (go == null)
 			{
 				Component c = (Component)o;
-				End(c, c.gameObject.activeInHierarchy);
+				End(c);
 				c.gameObject.components.Remove(c);
 				return;
 			}
 			Transform parent = go.transform.parent;
-			KillTree(go, go.activeInHierarchy);
+			KillTree(go);
 			if (parent != null) parent.children.Remove(go.transform);
 		}
 
-		static void KillTree(GameObject go, bool active)
+		static void KillTree(GameObject go)
 		{
-			foreach (Component c in go.components.ToArray()) End(c, active);
+			foreach (Component c in go.components.ToArray()) End(c);
 			StopCoroutines(go);
 			go.destroyed = true;
 			objects.Remove(go);
-			foreach (Transform t in go.transform.children.ToArray()) KillTree(t.gameObject, active && t.gameObject.activeSelf);
+			foreach (Transform t in go.transform.children.ToArray()) KillTree(t.gameObject);
 		}
 
-		static void End(Component c, bool active)
+		static void End(Component c)
 		{
 			Behaviour b = c as Behaviour;
 			if (b != null && b.awoken)
 			{
-				if (active && b.enabled) Call(b, "OnDisable");
+				Disable(b);
 				Call(b, "OnDestroy");
 			}
 			c.destroyed = true;
