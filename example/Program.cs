@@ -2,6 +2,7 @@
 // points Resources at the game's folder, loads lvl_00 and runs the console on stdin.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -54,6 +55,29 @@ public static class Program
 		return button.gameObject;
 	}
 
+	static Texture2D Texture(string name)
+	{
+		return new Texture2D(1, 1) { name = name };
+	}
+
+	/// <summary>HomeUI (the side menu) and HelpUI (its pages), as each scene with a menu has them.</summary>
+	static GameObject Menus(UICamera nguiCamera, bool drawButton, params GameObject[] hideOnHelp)
+	{
+		GameObject help = Make("HelpUI", null, false);
+		help.AddComponent<HTMLEngine.NGUI.NGUIHTML>();
+		Make<UICamera>("Camera", help);
+		Make<CloseHelp>("Close", help).ReenableOnClose = hideOnHelp;
+		MainMenuHome menu = Make<MainMenuHome>("HomeUI");
+		menu.skin = new GUISkin();
+		menu.ButtonMenu = Texture("ButtonMenu");
+		menu.drawButton = drawButton;
+		menu.HelpPrefab = help;
+		menu.htmlscript = help.AddComponent<HelpHTML>();
+		menu.DisableOnHelp = hideOnHelp;
+		menu.nguiCamera = nguiCamera;
+		return menu.gameObject;
+	}
+
 	//
 	// Prefabs
 	//
@@ -78,6 +102,9 @@ public static class Program
 	{
 		GameObject root = Make<MyUnitySingleton>("AppRoot").gameObject;
 		Make<FacebookManager>("FacebookManager", root);
+		GameObject music = Make<AudioSource>("MusicHolder", root).gameObject;
+		music.AddComponent<MusicHolder>().Songs = new[] { "Song1", "Song2", "Song3", "Song4" }.Select(n => new AudioClip { name = n }).ToArray();
+		UICamera nguiCamera = Make<UICamera>("Camera", Make("UI Root"));
 		Make("DialogHolder");
 		Make("LoadingFb");
 		GameObject main = Make<FirstUseVerification>("Main").gameObject;
@@ -102,7 +129,7 @@ public static class Program
 		logo.AddComponent<LoadMaterialLang>().Sprites = new[] { "logo-es-ar", "logo-pt-br", "logo-en-us" };
 		Make<ResetPlayerPrefs>("ResetPlayerPrefs");
 
-		login.itemsToReEnable = new[] { Ring() };
+		GameObject ring = Ring();
 		Camera source = Make<Camera>("Main Camera");
 		source.transform.position = new Vector3(0, 0, -10);
 		UIViewport viewport = Make<Camera>("ViewportCamera").gameObject.AddComponent<UIViewport>();
@@ -115,6 +142,9 @@ public static class Program
 		GameObject planet = Make<RotarPlaneta>("Planet").gameObject;
 		Make<MirarALaCamara>("Moon", planet).transform.localPosition = new Vector3(3, 0, 0);
 		Make<testScreen>("testScreen");
+		GameObject home = Menus(nguiCamera, true, ring, planet, langMenu);
+		home.SetActive(false);
+		login.itemsToReEnable = new[] { ring, home };
 	}
 
 	/// <summary>The stages round the ring, a 14th of a turn apart; a stage's click picks it and opens its timeline.</summary>

@@ -33,6 +33,7 @@ static class Game
 		int i = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
 		if (i < 0) return string.Empty;
 		string rest = "\n" + output.Substring(i + command.Length + 3);
-		return rest.Substring(1, rest.IndexOf("\n> ", StringComparison.Ordinal));
+		int next = rest.IndexOf("\n> ", StringComparison.Ordinal);
+		return rest.Substring(1, (next < 0 ? rest.Length : next + 1) - 1);
 	}
 }

@@ -40,6 +40,13 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void AnOpenMenuMakesAPendingSnapJumpToItsTarget()
+	{
+		string output = Game.Run(Drag(600, 580, 560) + "press ButtonMenu;frame;show Anillo", null, LoggedIn);
+		Assert.StartsWith("Anillo pos=(0, 2, 0) rot=(0, 51.43, 0)", Game.After(output, "show Anillo"));
+	}
+
+	[Fact]
 	public void ViewportFollowsItsCorners()
 	{
 		string output = Game.Run("frame;show ViewportCamera;call TopLeft set_position -2,4,0;frame;show  ViewportCamera");

@@ -124,7 +124,7 @@ public class UICamera : MonoBehaviour { }
 
 public static class NGUITools
 {
-	public static float soundVolume = 1;
+	public static float soundVolume { get; set; } = 1;
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{

@@ -88,13 +88,17 @@ namespace UnityEngine
 			return found;
 		}
 
-		/// <summary>OnClick sent to the object as UICamera does, unless the object is inactive or the scene's UICamera is disabled.</summary>
+		/// <summary>OnClick sent to the object as UICamera does, unless the object is inactive or the UICamera
+		/// that sees it (the one under its root, else the scene's) is disabled.</summary>
 		static void Click(string path)
 		{
 			GameObject go = Lookup(path);
 			if (go == null) return;
+			Transform root = go.transform;
+			while (root.parent != null) root = root.parent;
+			UICamera camera = root.GetComponentInChildren<UICamera>() ?? (UICamera)Player.behaviours.FirstOrDefault(b => b is UICamera && b.gameObject.activeInHierarchy);
 			if (!go.activeInHierarchy) Console.WriteLine("not active: " + path);
-			else if (Player.behaviours.Any(b => b is UICamera && !b.enabled && b.gameObject.activeInHierarchy)) Console.WriteLine("click ignored: the UICamera is disabled");
+			else if (camera != null && !camera.enabled) Console.WriteLine("click ignored: the UICamera is disabled");
 			else Player.Send(go, "OnClick", null, false);
 		}
 
