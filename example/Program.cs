@@ -7,6 +7,8 @@ using UnityEngine;
 
 public static class Program
 {
+	static GameObject htmlPrefab, columnPrefab, hitoPrefab, titlePrefab, ejercicioPrefab;
+
 	static void Main()
 	{
 		Register();
@@ -21,6 +23,12 @@ public static class Program
 		Player.AddScene("lvl_00", Home);
 		Player.AddResource("Dialog/Dialog", Player.Prefab(() => Dialog("Dialog", true)));
 		Player.AddResource("Dialog/Dialog-Aceptar", Player.Prefab(() => Dialog("Dialog-Aceptar", false)));
+		Player.AddScene("lvl_01b", Timeline);
+		htmlPrefab = Player.Prefab(Html);
+		columnPrefab = Player.Prefab(Column);
+		hitoPrefab = Player.Prefab(HitoButtonPrefab);
+		titlePrefab = Player.Prefab(TitleLabel);
+		ejercicioPrefab = Player.Prefab(EjercicioButton);
 	}
 
 	static string FindResources()
@@ -94,9 +102,110 @@ public static class Program
 		return dialog;
 	}
 
+	/// <summary>The reader's html: a panel that scrolls, the text, its background and the exercise button.</summary>
+	static GameObject Html()
+	{
+		GameObject html = Make<UIPanel>("HtmlPrefab").gameObject;
+		html.AddComponent<UIScrollView>();
+		Make<UIWidget>("Html", html).width = 600;
+		html.transform.Find("Html").gameObject.AddComponent<HTMLEngine.NGUI.NGUIHTML>();
+		Make<UISprite>("Papiro", html).spriteName = "papiro";
+		Make<UIButton>("Button - Ejercicio", html);
+		return html;
+	}
+
+	/// <summary>iTimeline's column: a vertical scroll view whose first child is the table of hitos.</summary>
+	static GameObject Column()
+	{
+		GameObject column = Make<UIScrollView>("Column").gameObject;
+		column.AddComponent<UIPanel>();
+		Make<UITable>("Table", column);
+		return column;
+	}
+
+	static GameObject HitoButtonPrefab()
+	{
+		UIWidget button = Make<UIWidget>("HitoButton");
+		button.height = 140;
+		HitoButton hito = button.gameObject.AddComponent<HitoButton>();
+		hito.sprite = Make<UISprite>("Fondo", button.gameObject);
+		hito.titulo = Make<UILabel>("Titulo", button.gameObject);
+		hito.texto = Make<UILabel>("Texto", button.gameObject);
+		return Drags(button.gameObject);
+	}
+
+	static GameObject TitleLabel()
+	{
+		return Drags(Make<UILabel>("TitleLabel").gameObject);
+	}
+
+	/// <summary>The horizontal and the vertical drag, in that order.</summary>
+	static GameObject Drags(GameObject go)
+	{
+		Make<UIDragScrollView>("DragH", go);
+		Make<UIDragScrollView>("DragV", go);
+		return go;
+	}
+
+	static GameObject EjercicioButton()
+	{
+		GameObject button = Make<UIButton>("EjercicioButton").gameObject;
+		Make<UILabel>("Label", button);
+		return button;
+	}
+
 	//
 	// Scenes
 	//
+
+	static iReader Reader(GameObject uiRoot)
+	{
+		iReader reader = Make<UIPanel>("Reader", uiRoot).gameObject.AddComponent<iReader>();
+		reader.htmlHolder = Make("HtmlHolder", reader.gameObject);
+		reader.htmlPrefab = htmlPrefab;
+		reader.loading = Make("Loading", reader.gameObject, false);
+		return reader;
+	}
+
+	/// <summary>The timeline of the active stage, its reader and top bar. The reader starts first and the timeline last, as iTimeline.Start needs.</summary>
+	static void Timeline()
+	{
+		GameObject uiRoot = Make("UI Root");
+		UICamera nguiCamera = Make<UICamera>("Camera", uiRoot);
+		Make("DialogHolder");
+		Make("LoadingFb");
+		Reader(uiRoot);
+		iTopbar topbar = Make<iTopbar>("Topbar", uiRoot);
+		GameObject bar = topbar.gameObject;
+		Button("0-btnMenu", bar, topbar.MenuClick);
+		Button("1-btnHome", bar, topbar.HomeClick);
+		topbar.btnBack = Button("2-btnBack", bar, topbar.BackClick);
+		topbar.btnBack.SetActive(false);
+		Button("3-btnMas", bar, topbar.IncreaseSize);
+		Button("4-btnMenos", bar, topbar.DecreaseSize);
+		Button("5-btnMusic", bar, topbar.ToggleMusic);
+		topbar.btnTrack = Button("6-btnTrack", bar, topbar.ChangeTrack);
+		Make<UISprite>("Icon", topbar.btnTrack);
+		Button("7-btnEjercicios", bar, topbar.ShowEjercicios);
+		topbar.labelShare = Make<UILabel>("Label", Button("8-btnShare", bar, topbar.Share));
+		EjerciciosMenu ejercicios = Make<EjerciciosMenu>("EjerciciosMenu", uiRoot, false);
+		ejercicios.ButtonPrefab = ejercicioPrefab;
+		topbar.ejerciciosMenu = ejercicios.gameObject;
+
+		iTimeline timeline = Make<iTimeline>("Timeline", uiRoot);
+		GameObject go = timeline.gameObject;
+		timeline.HorizontalScroll = Make<UIScrollView>("HorizontalScroll", go);
+		timeline.HorizontalScroll.gameObject.AddComponent<UIPanel>().alpha = 0;
+		timeline.VerticalPanelsHolder = Make("Columns", timeline.HorizontalScroll.gameObject);
+		timeline.VerticalPanelPrefab = columnPrefab;
+		timeline.HitoButtonPrefab = hitoPrefab;
+		timeline.TitleLabelPrefab = titlePrefab;
+		timeline.anchorsReference = Make("Anchors", go).transform;
+		timeline.TituloEtapa = Make<UILabel>("TituloEtapa", go);
+		timeline.PeriodoEtapa = Make<UILabel>("PeriodoEtapa", go);
+		timeline.IconoEtapa = Make<UISprite>("IconoEtapa", go);
+		topbar.menu = Menus(nguiCamera, false, bar).GetComponent<MainMenuHome>();
+	}
 
 	static void Home()
 	{

@@ -24,9 +24,11 @@ public class iTopbar : MonoBehaviour {
 
         // Lays out the buttons only after the music button may have been hidden.
         RepositionButtons();
+        AppController.OnLangChanged += UpdateShareLabel;
     }
     public void OnDestroy() {
         instance = null;
+        AppController.OnLangChanged -= UpdateShareLabel;
     }
 
     /// <summary>
