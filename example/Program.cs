@@ -23,6 +23,7 @@ public static class Program
 		Player.AddScene("lvl_00", Home);
 		Player.AddResource("Dialog/Dialog", Player.Prefab(() => Dialog("Dialog", true)));
 		Player.AddResource("Dialog/Dialog-Aceptar", Player.Prefab(() => Dialog("Dialog-Aceptar", false)));
+		Player.AddScene("lvl_01", OldTimeline);
 		Player.AddScene("lvl_01b", Timeline);
 		htmlPrefab = Player.Prefab(Html);
 		columnPrefab = Player.Prefab(Column);
@@ -274,5 +275,30 @@ public static class Program
 			etapa.transform.Find("Holder/Label").gameObject.AddComponent<AdjustOffset>();
 		}
 		return ring;
+	}
+
+	/// <summary>The older timeline, drawn with the immediate-mode GUI, and its top bar. The reader and the bar start before the timeline, which may hide itself at its start.</summary>
+	static void OldTimeline()
+	{
+		GameObject uiRoot = Make("UI Root");
+		Make<UICamera>("Camera", uiRoot);
+		iReader reader = Reader(uiRoot);
+		GuiHolder bar = Make<GuiHolder>("GuiHolder");
+		bar.options = new GUISkin();
+		bar.MenuButton = Texture("MenuButton");
+		bar.HomeButton = Texture("HomeButton");
+		bar.BackButton = Texture("BackButton");
+		bar.AmpliarFuenteButton = Texture("AmpliarFuente");
+		bar.ReducirFuenteButton = Texture("ReducirFuente");
+		bar.MusicOn = Texture("MusicOn");
+		bar.MusicOff = Texture("MusicOff");
+		bar.IconosMusica = new[] { "IcoMusica1", "IcoMusica2", "IcoMusica3", "IcoMusica4" }.Select(Texture).ToArray();
+		bar.gameObject.AddComponent<AudioSource>();
+		LoadTimelineData data = Make<LoadTimelineData>("TimelineLoad");
+		data.skin = new GUISkin();
+		data.txLapiz = Texture("Lapiz");
+		data.reader = reader;
+		data.gameObject.AddComponent<AudioSource>();
+		Menus(null, false, data.gameObject);
 	}
 }
