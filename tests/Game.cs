@@ -16,7 +16,7 @@ static class Game
 			RedirectStandardOutput = true,
 		};
 		start.Environment["UNITY_PLAYERPREFS"] = prefsFile;
-		start.Environment["UNITY_WWW_HOST"] = wwwHost ?? "http://127.0.0.1:9";
+		start.Environment["UNITY_WWW_HOST"] = wwwHost ?? "http://127.0.0.1:" + WebServices.FreePort();
 		using (Process p = Process.Start(start))
 		{
 			p.StandardInput.Write(commands.Replace(';', '\n') + "\nquit\n");

@@ -7,7 +7,7 @@ using Xunit;
 public class LoginTests
 {
 	static readonly string Services = Start();
-	const string Down = "http://127.0.0.1:9";
+	static readonly string Down = "http://127.0.0.1:" + WebServices.FreePort();
 
 	static string Start()
 	{

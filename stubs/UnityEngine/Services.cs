@@ -110,7 +110,7 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine("LOG: " + message); }
 		public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
-		public static void LogException(Exception e)
+		internal static void LogException(Exception e)
 		{
 			string at = (e.StackTrace ?? string.Empty).Split('\n')[0].Trim();
 			Console.WriteLine("ERROR: " + e.GetType().Name + ": " + e.Message + " " + at);
