@@ -73,8 +73,6 @@ public class UIScrollView : MonoBehaviour
 /// <summary>Lays its active children out in one column, top down, by their widget heights.</summary>
 public class UITable : MonoBehaviour
 {
-	public float padding;
-
 	public void Reposition()
 	{
 		float y = 0;
@@ -83,7 +81,7 @@ public class UITable : MonoBehaviour
 			if (!t.gameObject.activeSelf) continue;
 			t.localPosition = new Vector3(0, y, 0);
 			UIWidget w = t.GetComponent<UIWidget>();
-			y -= (w != null ? w.height : 0) + padding;
+			y -= w != null ? w.height : 0;
 		}
 	}
 }

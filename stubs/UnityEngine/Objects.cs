@@ -178,7 +178,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
