@@ -112,7 +112,7 @@ namespace UnityEngine
 			if (go != null)
 				foreach (Component c in go.components)
 				{
-					method = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Length == args.Length);
+					method = Player.Method(c.GetType(), words[2], args.Length);
 					target = c;
 					if (method != null) break;
 				}

@@ -203,7 +203,7 @@ namespace UnityEngine
 		// Messages
 		//
 
-		static MethodInfo Method(Type type, string name, int args)
+		internal static MethodInfo Method(Type type, string name, int args)
 		{
 			string key = type.FullName + "." + name + "/" + args;
 			MethodInfo found;
