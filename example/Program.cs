@@ -252,7 +252,7 @@ public static class Program
 		GameObject planet = Make<RotarPlaneta>("Planet").gameObject;
 		Make<MirarALaCamara>("Moon", planet).transform.localPosition = new Vector3(3, 0, 0);
 		Make<testScreen>("testScreen");
-		GameObject home = Menus(nguiCamera, true, ring, planet, langMenu);
+		GameObject home = Menus(nguiCamera, true, ring, planet);
 		home.SetActive(false);
 		login.itemsToReEnable = new[] { ring, home };
 	}
@@ -271,7 +271,7 @@ public static class Program
 				etapa.SendMessage("SetActive");
 				Application.LoadLevel("lvl_01b");
 			}));
-			Make<UILabel>("Label", Make("Holder", etapa)).text = info.Etapa;
+			Make<UILabel>("Label", Make("Holder", etapa)).text = RomanNumerals.Roman.ToRoman(info.IdEtapa);
 			etapa.transform.Find("Holder/Label").gameObject.AddComponent<AdjustOffset>();
 		}
 		return ring;

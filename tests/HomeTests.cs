@@ -19,6 +19,7 @@ public class HomeTests
 		string output = Game.Run("frame;" + label + ";" + Drag(600, 580, 560) + "frame 60;show Anillo;" + label.Replace("call", "call  ")
 			+ ";call LoadTimelineData set_loadEjercicio 102;click Etapa2;call AppController GetActiveEtapa;call LoadTimelineData get_loadEjercicio", null, LoggedIn);
 		Assert.StartsWith("Anillo pos=(0, 2, 0) rot=(0, 51.43, 0)", Game.After(output, "show Anillo"));
+		Assert.Matches("text=\"I\"(.|\n)*text=\"II\"", Game.After(output, "show Anillo"));
 		Assert.Equal("=> (0, 0, 0)\n", Game.After(output, label));
 		Assert.Equal("=> (0.55, 0, 0)\n", Game.After(output, label.Replace("call", "call  ")));
 		Assert.StartsWith("LoadLevel: lvl_01b", Game.After(output, "click Etapa2"));

@@ -61,8 +61,8 @@ public class MenuTests
 	[Fact]
 	public void OutsidePressRestoresOnlyWhatTheHelpPageHid()
 	{
-		string output = Game.Run(Open + "press Ayuda;click HelpUI/Close;frame;show LangMenu;press TransparentButton;show  LangMenu;show Anillo", null, LoggedIn);
-		Assert.StartsWith("LangMenu pos", Game.After(output, "show LangMenu"));
+		string output = Game.Run(Open + "press Ayuda;click HelpUI/Close;frame;show LangMenu;press Créditos;click HelpUI/Close;frame;press TransparentButton;frame 14;show  LangMenu;show Anillo", null, LoggedIn);
+		Assert.StartsWith("LangMenu (inactive)", Game.After(output, "show LangMenu"));
 		Assert.StartsWith("LangMenu (inactive)", Game.After(output, "show  LangMenu"));
 		Assert.StartsWith("Anillo pos", Game.After(output, "show Anillo"));
 	}
