@@ -187,7 +187,10 @@ public static class Localization
 			string[] lines = ((TextAsset)Resources.Load("Localization", typeof(TextAsset))).text.Replace("\r", string.Empty).Split('\n');
 			languages = lines[0].Split(',');
 			foreach (string line in lines)
-				if (line.Length > 0) rows[line.Split(',')[0]] = line.Split(',');
+			{
+				string[] cells = line.Split(',');
+				if (line.Length > 0) rows[cells[0]] = cells;
+			}
 		}
 		string[] row;
 		int column = System.Array.IndexOf(languages, language);

@@ -58,7 +58,11 @@ namespace UnityEngine
 					case "show":
 						if (rest.Length == 0)
 							foreach (GameObject go in Player.objects.Where(o => o.transform.parent == null).ToArray()) Show(go, string.Empty);
-						else if (Lookup(rest) != null) Show(Lookup(rest), string.Empty);
+						else
+						{
+							GameObject shown = Lookup(rest);
+							if (shown != null) Show(shown, string.Empty);
+						}
 						break;
 					case "gui": GUI.lastFrame.ForEach(Console.WriteLine); break;
 					case "prefs":
