@@ -32,6 +32,14 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void LiftingAFingerThatScrolledTheMenuRunsNoAction()
+	{
+		string output = Game.Run(Open + "touch 100 300 Began;frame;touch 100 250 Moved;frame;touch 100 250 Ended;press Créditos;show HelpUI;touch 100 250 Began;frame;touch 100 250 Ended;press Créditos;show  HelpUI", null, LoggedIn);
+		Assert.StartsWith("HelpUI (inactive)", Game.After(output, "show HelpUI"));
+		Assert.StartsWith("HelpUI pos", Game.After(output, "show  HelpUI"));
+	}
+
+	[Fact]
 	public void ToggleLabelFollowsItsStatus()
 	{
 		string output = Game.Run(Open + "call AppController TurnMusic;frame;gui;press Música: no;frame;show MusicHolder;gui", null, LoggedIn);

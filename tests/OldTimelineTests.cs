@@ -44,10 +44,11 @@ public class OldTimelineTests
 	}
 
 	[Fact]
-	public void PressesAreIgnoredWhileDragging()
+	public void PressesAreIgnoredWhileDraggingAndOnItsRelease()
 	{
-		string output = Run(Load + "mouse 500 400 down;mouse 540 400 hold;press Abraham;frame 25;show TimelineLoad");
+		string output = Run(Load + "mouse 500 400 down;mouse 540 400 hold;press Abraham;mouse 540 400 up Abraham;frame 25;show TimelineLoad;mouse 300 400 down;mouse 300 400 up Abraham;frame 25;show  TimelineLoad");
 		Assert.StartsWith("TimelineLoad pos", Game.After(output, "show TimelineLoad"));
+		Assert.StartsWith("TimelineLoad (inactive)", Game.After(output, "show  TimelineLoad"));
 	}
 
 	[Fact]

@@ -213,7 +213,10 @@ public class LoadTimelineData : MonoBehaviour {
 
 			return;
 		}
+		// A drag's flags last through its release frame, so OnGUI ignores the release over a milestone.
 		if(Input.GetMouseButtonUp(0)) {
+			lastDelta = Vector3.zero;
+		} else if(!Input.GetMouseButton(0)) {
 			scrollingVertical = scrollingHorizontal = false;
 			currentClicked = 0;
 		}

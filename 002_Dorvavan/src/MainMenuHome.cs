@@ -38,6 +38,7 @@ public class MainMenuHome : MonoBehaviour {
 		if(!AppController.menuVisible)
 			return;
 
+		ScrollTouch();
 	}
 
 	void OnGUI() {
@@ -134,8 +135,7 @@ public class MainMenuHome : MonoBehaviour {
 			case TouchPhase.Began:
 				lastPos = t.position * matrixRatio;
 				lastDelta = Vector3.zero;
-				break;
-			case TouchPhase.Ended:
+				// Cleared by a new touch, not on Ended, so OnGUI ignores the release that ends a drag.
 				scrollingMenu = false;
 				break;
 			case TouchPhase.Stationary:

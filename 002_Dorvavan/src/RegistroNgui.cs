@@ -9,8 +9,8 @@ public class RegistroNgui : MonoBehaviour
 	public GameObject loading;
 	public GameObject[] itemsToReEnable;
 
-	private string loginURL = "http://webservices.example/app/serviciousuariosweb/default.asmx/ValidarUsuarioDNN7";
-	private string forgotURL = "http://webservices.example/app/serviciousuariosweb/default.asmx/RecuperarPassword";
+	private string loginURL = "https://webservices.example/app/serviciousuariosweb/default.asmx/ValidarUsuarioDNN7";
+	private string forgotURL = "https://webservices.example/app/serviciousuariosweb/default.asmx/RecuperarPassword";
 	private string registerURL = "http://app.example/register.aspx";
 	
 	public void Awake()

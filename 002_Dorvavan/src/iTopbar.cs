@@ -81,7 +81,7 @@ public class iTopbar : MonoBehaviour {
                 return;
             }
         }
-        if (!iReader.instance.gameObject.activeSelf)
+        if (iReader.instance == null || !iReader.instance.gameObject.activeSelf)
             labelShare.text = Localization.Get ("fb_share_etapa");
     }
 

@@ -49,6 +49,7 @@ namespace UnityEngine
 						Input.down = words[3] == "down";
 						Input.up = words[3] == "up";
 						Input.held = !Input.up;
+						if (words.Length > 4) GUI.presses.Add(string.Join(" ", words.Skip(4)));
 						Player.Frame();
 						break;
 					case "touch":
