@@ -54,7 +54,7 @@ public class LoginTests
 		string output = Game.Run("frame;click ForgotButton;frame 2;type Email nadie@example.com;click ForgotButton;frame 2;type Email beto@example.com;click ForgotButton;frame 2;show DialogHolder;click RegisterButton", null, "FirstUse=0 LangIndex=2", Services);
 		string dialogs = Game.After(output, "show DialogHolder");
 		Assert.Matches("Please enter your email to reset your password.(.|\n)*We sent you an email to reset your password.", dialogs);
-		Assert.Equal(2, dialogs.Split("(Clone)").Length - 1);
+		Assert.Equal(3, dialogs.Split("(Clone)").Length - 1);
 		Assert.Equal("OpenURL: http://app.example/register.aspx\n", Game.After(output, "click RegisterButton"));
 	}
 

@@ -46,5 +46,6 @@ public class CheckInternetConenction : MonoBehaviour
 		{
 			result = req.text.Trim();
 		}
+		req.Dispose();
 	}
 }

@@ -88,7 +88,7 @@ public class EventDragRotarAnilloC : MonoBehaviour
             
             if(modAngle < minRotationAngle) {
                 newRotation = initRotation * Quaternion.Euler(0, interval * minRotationAngle * 2 * sign, 0);
-            } else if (modAngle > minRotationAngle) {
+            } else if (modAngle >= minRotationAngle) {
                 newRotation = initRotation * Quaternion.Euler(0, (interval+1) * minRotationAngle * 2 * sign, 0);
             }
             
@@ -127,7 +127,7 @@ public class EventDragRotarAnilloC : MonoBehaviour
                 
                 if(modAngle < minRotationAngle) {
                     newRotation = initRotation * Quaternion.Euler(0, interval * minRotationAngle * 2 * sign, 0);
-                } else if (modAngle > minRotationAngle) {
+                } else if (modAngle >= minRotationAngle) {
                     newRotation = initRotation * Quaternion.Euler(0, (interval+1) * minRotationAngle * 2 * sign, 0);
                 }
                 

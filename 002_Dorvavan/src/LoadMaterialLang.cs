@@ -13,9 +13,8 @@ public class LoadMaterialLang : MonoBehaviour {
 	}
 
 	void Update () {
-		// Can run after LoadTimelineData has already cleared langChanged that frame, so the swap
-		// may be missed.
-		if(AppController.langChanged){
+		// Compares names rather than reading langChanged, which LoadTimelineData may clear first.
+		if(gameObject.GetComponent<UISprite>().spriteName != Sprites[AppController.getLangIndex()]){
 			gameObject.GetComponent<UISprite>().spriteName = Sprites[AppController.getLangIndex()];
 			Debug.Log("Texture changed");
 		}

@@ -104,14 +104,13 @@ public class LoadTimelineData : MonoBehaviour {
 			if(!Momentos.ContainsKey(Etapa.Hitos[i].Momento)) {
 				mi = new MomentoInfo();
 				Momentos.Add(Etapa.Hitos[i].Momento, mi);
+				// Columns take positions in order of first appearance, so Update's 1..Count loops
+				// assume Momento values are exactly 1..N.
+				mi.Columna = new Rect((Momentos.Count-1) * (HitoWidth + HitoSpacing) + initialPosition, 200, HitoWidth, 1500);
 			} else
 				mi = Momentos[Etapa.Hitos[i].Momento];
 			
 			mi.Hitos.Add(Etapa.Hitos[i]);
-			
-			// Columns take positions in order of first appearance, so Update's 1..Count loops
-			// assume Momento values are exactly 1..N.
-			mi.Columna = new Rect((Momentos.Count-1) * (HitoWidth + HitoSpacing) + initialPosition, 200, HitoWidth, 1500);
 		}
 	}
 	
@@ -444,7 +443,7 @@ public class LoadTimelineData : MonoBehaviour {
 	
 	private void ShowEjercicioExt() {
 		//Comprobar si el Hito cargado de la variable externa es correcto
-		HitosInfo thisHito = Etapa.Hitos.DefaultIfEmpty(null).SingleOrDefault(h => h.IdHito == loadEjercicio);
+		HitosInfo thisHito = Etapa.Hitos.DefaultIfEmpty(null).SingleOrDefault(h => h != null && h.IdHito == loadEjercicio);
 		if(thisHito != null) {
 			ShowHito(thisHito, true);
 		}

@@ -126,6 +126,7 @@ public class RegistroNgui : MonoBehaviour
 			xmlDoc.LoadXml(w.text);
 			
 			XmlNode root = xmlDoc.LastChild;
+			bool reset = false;
 			
 			foreach(XmlNode child in root.ChildNodes)
 			{
@@ -133,9 +134,12 @@ public class RegistroNgui : MonoBehaviour
 				{
 					Dialog.Create(string.Empty, AppController.Lang.Strings["msg_password_reset"], Dialog.buttons_types.OK); 
 					// reset OK aqui
+					reset = true;
 					break;
 				}
 			}
+			if(!reset)
+				Dialog.Create(string.Empty, AppController.Lang.Strings["msg_error_forgot"], Dialog.buttons_types.OK); 
 		}
 		else
 		{

@@ -296,7 +296,7 @@ public class iReader: MonoBehaviour {
     /// </summary>
     private void LangChanged() {
         if(instance.gameObject.activeSelf) {
-            var hit = AppController.GetActiveEtapa().Hitos.DefaultIfEmpty(null).SingleOrDefault(h => h.IdHito == _hito.IdHito);
+            var hit = AppController.GetActiveEtapa().Hitos.DefaultIfEmpty(null).SingleOrDefault(h => h != null && h.IdHito == _hito.IdHito);
             if(hit == null)
                 return;
 
