@@ -28,7 +28,7 @@ public class DialogListener : MonoBehaviour
 	public void aceptarClick()
 	{
 		if(callback != null)
-		{	callback(global::Dialog.result.OK);
+		{	callback(Dialog.result.OK);
 		}
 		Destroy (this.gameObject);
 	}
@@ -37,7 +37,7 @@ public class DialogListener : MonoBehaviour
 	{
 		if(callback != null)
 		{
-			callback(global::Dialog.result.CANCEL);
+			callback(Dialog.result.CANCEL);
 		}
 		Destroy (this.gameObject);
 	}

@@ -394,7 +394,7 @@ public class LoadTimelineData : MonoBehaviour {
 			// the last style set.
 			gs.normal.textColor = skin.GetStyle(style).normal.textColor;
 
-			bp.presseda = GUILayout.Button("<size=" + tamTitulo.ToString() + "><b>" + Hito.Titulo + "</b></size>", gs);
+			bp.presseda = GUILayout.Button("<size=" + tamTitulo + "><b>" + Hito.Titulo + "</b></size>", gs);
 			if(Hito.Texto != string.Empty)
 				bp.pressedb = GUILayout.Button("<size=" + tamTexto + "><b>" + Hito.Texto + "</b></size>", gs);
 			

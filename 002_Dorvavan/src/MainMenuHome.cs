@@ -79,7 +79,7 @@ public class MainMenuHome : MonoBehaviour {
 
 						// Clicks are ignored while a scroll drag is flagged; status flips after
 						// the action so label_off shows for off items.
-						if(GUILayout.Button( (!(item.status) && item.label_off != string.Empty) ? item.label_off : item.label, (GUIStyle)"Button") && !scrollingMenu) {
+						if(GUILayout.Button( (!(item.status) && item.label_off != string.Empty) ? item.label_off : item.label, "Button") && !scrollingMenu) {
 							// The action name must match one of the one-argument methods in this
 							// class.
 							SendMessage(item.action, item);
@@ -88,16 +88,16 @@ public class MainMenuHome : MonoBehaviour {
 						break;
 
 					case MenuItemTypes.MENU_LABEL:
-						GUILayout.Label(item.label, (GUIStyle)"Label");
+						GUILayout.Label(item.label, "Label");
 						break;
 
 					case MenuItemTypes.MENU_TITLE:
-						GUILayout.Label(item.label, (GUIStyle)"Title");
+						GUILayout.Label(item.label, "Title");
 						break;
 				}
 			}
 
-			if(GUILayout.Button(AppController.Lang.Strings["btn_exit"], (GUIStyle)"Button"))
+			if(GUILayout.Button(AppController.Lang.Strings["btn_exit"], "Button"))
 						Application.Quit();
 			
 
@@ -106,7 +106,7 @@ public class MainMenuHome : MonoBehaviour {
 
 			// A click anywhere right of the menu starts the close animation and restores the
 			// hidden objects and the NGUI camera.
-			if(GUI.Button(new Rect(tmpMenuWidth, 0, (Screen.width / matrixRatio) - tmpMenuWidth, Mathf.Round(Screen.height / matrixRatio)), string.Empty, (GUIStyle)"TransparentButton")) {
+			if(GUI.Button(new Rect(tmpMenuWidth, 0, (Screen.width / matrixRatio) - tmpMenuWidth, Mathf.Round(Screen.height / matrixRatio)), string.Empty, "TransparentButton")) {
 				initialMenuWidth = menuWidth;
 				endingMenuWidth = 0;
 				lerpPosition = 0;

@@ -72,7 +72,7 @@ public class iReader: MonoBehaviour {
     public void OnDestroy() {
         instance = null;
         // Unsubscribes from the static events so they never call back into a destroyed reader.
-        AppController.OnFontSizeChanged -= RedrawHito; ;
+        AppController.OnFontSizeChanged -= RedrawHito;
         AppController.OnLangChanged -= LangChanged;
     }
 

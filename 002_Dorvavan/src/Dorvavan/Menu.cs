@@ -49,7 +49,7 @@ namespace Dorvavan {
 				case "button":
 					thisItem.type = MenuItemTypes.MENU_BUTTON;
 					// Buttons need a click attribute or this throws.
-					thisItem.action = thisXmlNode.Attributes["click"].Value.ToString();
+					thisItem.action = thisXmlNode.Attributes["click"].Value;
 					break;
 				case "label":
 					thisItem.type = MenuItemTypes.MENU_LABEL;
