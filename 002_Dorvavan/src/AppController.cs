@@ -91,7 +91,7 @@ public static class AppController
 		} 
 		set {
 			// Moves 3 away from the current value in the direction of the new one, e.g. from 8,
-			// setting 9 gives 12 and setting 7 gives 5.
+			// setting 9 gives 12 and setting 7 gives 4.
 			int thisIndex = ((value > _fontIndex) ? (value + 3) : value - 3);
 			// Clamped to 0..40. The event fires only when no clamping happened, so a step past
 			// either end saves but does not notify.

@@ -166,11 +166,11 @@ public class iTimeline : MonoBehaviour {
 	}
 	
 	private void InstantiateLabel (HitosInfo hito, GameObject parent, UIScrollView VerticalScrollView) {
-		GameObject instance = NGUITools.AddChild(parent, TitleLabelPrefab);
-		UILabel label = instance.GetComponent<UILabel>();
+		GameObject labelObject = NGUITools.AddChild(parent, TitleLabelPrefab);
+		UILabel label = labelObject.GetComponent<UILabel>();
 		label.text = hito.Titulo;
 		label.fontSize += AppController.fontIndex;
-		UIDragScrollView[] dragscrolls = instance.GetComponentsInChildren<UIDragScrollView>();
+		UIDragScrollView[] dragscrolls = labelObject.GetComponentsInChildren<UIDragScrollView>();
 		// The prefab needs at least two UIDragScrollView components, horizontal first and vertical
 		// second, or this indexing throws.
 		dragscrolls[0].scrollView = HorizontalScroll;
@@ -178,11 +178,11 @@ public class iTimeline : MonoBehaviour {
 	}
 	
 	private void InstantiateButton (HitosInfo hito, GameObject parent, UIScrollView VerticalScrollView) {
-		GameObject instance = NGUITools.AddChild(parent, HitoButtonPrefab);
-		UIDragScrollView[] dragscrolls = instance.GetComponentsInChildren<UIDragScrollView>();
+		GameObject buttonObject = NGUITools.AddChild(parent, HitoButtonPrefab);
+		UIDragScrollView[] dragscrolls = buttonObject.GetComponentsInChildren<UIDragScrollView>();
 		dragscrolls[0].scrollView = HorizontalScroll;
 		dragscrolls[1].scrollView = VerticalScrollView;
-		HitoButton butao = instance.GetComponent<HitoButton>();
+		HitoButton butao = buttonObject.GetComponent<HitoButton>();
 		butao.hito = hito;
 		butao.UpdateButton();
 	}
