@@ -2,7 +2,7 @@ using Dorvavan;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules of AppController, Menu and Language, in this process (J27 and what J5 rests on).</summary>
+/// <summary>Rules of AppController, Menu and Language, in this process: the font size steps and what the start rests on.</summary>
 [Collection("in process")]
 public class AppControllerTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs J10, J12 in lvl_00: the stage ring and the viewport camera.</summary>
+/// <summary>In lvl_00: the stage ring and the viewport camera.</summary>
 public class HomeTests
 {
 	const string LoggedIn = "FirstUse=0 IsLoggedIn=1";

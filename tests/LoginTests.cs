@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs J7, J8, J9, J18: login, password reset, dialogs and the internet check, against the web services stand-in.</summary>
+/// <summary>Login, password reset, dialogs and the internet check, against the web services stand-in.</summary>
 public class LoginTests
 {
 	static readonly string Services = Start();
@@ -73,7 +73,7 @@ public class LoginTests
 	}
 }
 
-/// <summary>J9's callback: no script asks for an OK_CANCEL dialog, so this one is made here, in this process.</summary>
+/// <summary>A dialog's callback: no script asks for an OK_CANCEL dialog, so this one is made here, in this process.</summary>
 [Collection("in process")]
 public class DialogCallbackTests
 {

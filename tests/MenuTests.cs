@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs J14, J15, J16 in lvl_00, logged in: the side menu, its help pages and the music.</summary>
+/// <summary>In lvl_00, logged in: the side menu, its help pages and the music.</summary>
 public class MenuTests
 {
 	const string LoggedIn = "FirstUse=0 IsLoggedIn=1";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs J25, J26: scene lvl_01, the older timeline and top bar drawn with the immediate-mode GUI.</summary>
+/// <summary>Scene lvl_01: the older timeline and top bar drawn with the immediate-mode GUI.</summary>
 public class OldTimelineTests
 {
 	const string Load = "frame;load lvl_01;frame;";

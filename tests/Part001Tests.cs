@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs J1-J4: the 001_part scripts in scene lvl_00.</summary>
+/// <summary>The 001_part scripts in scene lvl_00.</summary>
 public class Part001Tests
 {
 	[Fact]

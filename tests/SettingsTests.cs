@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>Jobs J5, J6, J11, J13: settings, first use and the language picker in lvl_00.</summary>
+/// <summary>Settings, first use and the language picker in lvl_00.</summary>
 public class SettingsTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs J17, J19-J24: scene lvl_01b, opened by a stage's click on the ring.</summary>
+/// <summary>Scene lvl_01b, opened by a stage's click on the ring.</summary>
 public class TimelineTests
 {
 	const string LoggedIn = "FirstUse=0 IsLoggedIn=1";
