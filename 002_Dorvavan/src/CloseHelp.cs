@@ -16,7 +16,6 @@ public class CloseHelp : MonoBehaviour {
 			go.SetActive(true);
 		}
 		
-		GameObject go2 = GameObject.Find("HelpUI");
-		go2.SetActive(false);
+		GameObject.Find("HelpUI").SetActive(false);
 	}
 }

@@ -70,9 +70,7 @@ public class GuiHolder : MonoBehaviour {
 				if(AppController.soundsActive)
 					audio.Play();
 
-				MainMenuHome menu;
-				menu = GameObject.Find("HomeUI").GetComponent<MainMenuHome>();
-				menu.SendMessage("ShowMenu");
+				GameObject.Find("HomeUI").GetComponent<MainMenuHome>().SendMessage("ShowMenu");
 			}
 
 			if (GUILayout.Button(HomeButton, menuButton)) {
@@ -147,9 +145,7 @@ public class GuiHolder : MonoBehaviour {
 					if (AppController.songIndex > 3)
 						AppController.songIndex = 0;
 
-					GameObject MusicHolder;
-					MusicHolder = GameObject.Find("MusicHolder");
-					MusicHolder.SendMessage("ChangeSong");
+					GameObject.Find("MusicHolder").SendMessage("ChangeSong");
 				}
 			}
 
